@@ -40,8 +40,8 @@ namespace KRlSelcaBD
         private void InicializaServer()
         {
             Set_Appserver(g_valueA, g_valueB);
-            // A login result of 1 is treated as failure and surfaced with the server's error text;
-            // any other value lets the retry go ahead.
+            // A login result of 1, also given when the server cannot be reached, is treated as
+            // failure and surfaced with the error text; any other value lets the retry go ahead.
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
             {
                 throw new COMException(g_Txterror);
@@ -96,9 +96,7 @@ namespace KRlSelcaBD
             }
             catch (System.Exception Ex)
             {
-                // Type name and message are joined with no separator, e.g.
-                // "System.InvalidCastExceptionSpecified cast...".
-                throw new COMException(Ex.GetType().FullName  + Ex.Message);
+                throw new COMException(Ex.GetType().FullName + "  " + Ex.Message);
             }
         }
 
@@ -147,7 +145,7 @@ namespace KRlSelcaBD
             }
             catch (System.Exception Ex)
             {
-                throw new COMException(Ex.GetType().FullName  + Ex.Message);
+                throw new COMException(Ex.GetType().FullName + "  " + Ex.Message);
             }
         }
 
@@ -182,11 +180,11 @@ namespace KRlSelcaBD
             {
                 // Unlike the data-fetch calls, a timeout here is not retried; the user is told the
                 // session expired.
-                throw new COMException(Ex.GetType().FullName + Message);
+                throw new COMException(Ex.GetType().FullName + "  " + Message);
             }
             catch (System.Exception Ex)
             {
-                throw new COMException(Ex.GetType().FullName  + Ex.Message);
+                throw new COMException(Ex.GetType().FullName + "  " + Ex.Message);
             }
         }
 
@@ -209,11 +207,11 @@ namespace KRlSelcaBD
             }
             catch (System.TimeoutException Ex)
             {
-                throw new COMException(Ex.GetType().FullName + Message);
+                throw new COMException(Ex.GetType().FullName + "  " + Message);
             }
             catch (System.Exception Ex)
             {
-                throw new COMException(Ex.GetType().FullName  + Ex.Message);
+                throw new COMException(Ex.GetType().FullName + "  " + Ex.Message);
             }
         }
 
@@ -236,11 +234,11 @@ namespace KRlSelcaBD
             }
             catch (System.TimeoutException Ex)
             {
-                throw new COMException(Ex.GetType().FullName + Message);
+                throw new COMException(Ex.GetType().FullName + "  " + Message);
             }
             catch (System.Exception Ex)
             {
-                throw new COMException(Ex.GetType().FullName  + Ex.Message);
+                throw new COMException(Ex.GetType().FullName + "  " + Ex.Message);
             }
         }
 
@@ -263,11 +261,11 @@ namespace KRlSelcaBD
             }
             catch (System.TimeoutException Ex)
             {
-                throw new COMException(Ex.GetType().FullName + Message);
+                throw new COMException(Ex.GetType().FullName + "  " + Message);
             }
             catch (System.Exception Ex)
             {
-                throw new COMException(Ex.GetType().FullName  + Ex.Message);
+                throw new COMException(Ex.GetType().FullName + "  " + Ex.Message);
             }
         }
 
@@ -288,11 +286,11 @@ namespace KRlSelcaBD
             }
             catch (System.TimeoutException Ex)
             {
-                throw new COMException(Ex.GetType().FullName + Message);
+                throw new COMException(Ex.GetType().FullName + "  " + Message);
             }
             catch (System.Exception Ex)
             {
-                throw new COMException(Ex.GetType().FullName  + Ex.Message);
+                throw new COMException(Ex.GetType().FullName + "  " + Ex.Message);
             }
         }
 
@@ -314,18 +312,17 @@ namespace KRlSelcaBD
             }
             catch (System.ServiceModel.CommunicationException oEx)
             {
-                // Communication and timeout failures return 0 with the error text rather than
-                // throwing; InicializaServer reads a non-1 result as success, so a failed relogin
-                // proceeds to the retried call.
+                // Communication and timeout failures return 1, the failure value InicializaServer
+                // checks, with the error text rather than throwing.
                 p_data_out = 0;
                 p_txtError = oEx.Message;
-                return 0;
+                return 1;
             }
             catch (System.TimeoutException oEx)
             {
                 p_data_out = 0;
                 p_txtError = oEx.Message;
-                return 0;
+                return 1;
             }
             catch (System.Exception oEx)
             {
@@ -358,15 +355,15 @@ namespace KRlSelcaBD
             }
             catch (System.ServiceModel.CommunicationException Ex)
             {
-                throw new COMException(Ex.GetType().FullName + Message);
+                throw new COMException(Ex.GetType().FullName + "  " + Message);
             }
             catch (System.TimeoutException Ex)
             {
-                throw new COMException(Ex.GetType().FullName + Message); 
+                throw new COMException(Ex.GetType().FullName + "  " + Message); 
             }
             catch (System.Exception Ex)
             {
-                throw new COMException(Ex.GetType().FullName + Ex.Message);
+                throw new COMException(Ex.GetType().FullName + "  " + Ex.Message);
             }
         }
         public System.DateTime BuscarFechaServidor()

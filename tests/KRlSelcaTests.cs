@@ -149,17 +149,23 @@ namespace KRlSelcaBD.Tests
                 var cambios = KRlSelcaTests.Conectado(Direccion);
                 var sql = KRlSelcaTests.Conectado(Direccion);
                 var fecha = KRlSelcaTests.Conectado(Direccion);
+                var proveedor = KRlSelcaTests.Conectado(Direccion);
+                var sesion = KRlSelcaTests.Conectado(Direccion);
                 proceso.Kill();
                 proceso.WaitForExit();
-                proceso = Iniciar();
-                int cuenta;
                 object parametros = "7", ownerData = null, datos;
                 string error;
+                Assert.Equal(1, sesion.ProgramLogin(new object[] { "ana", "secreto" }, out datos, out error));
+                Assert.NotEmpty(error);
+                proceso = Iniciar();
+                int cuenta;
                 var paquete = (byte[])registros.AS_GetRecords("Empleados", -1, out cuenta, 0, "SELECT", ref parametros, ref ownerData);
                 Assert.Equal("SELECT|7", System.Text.Encoding.UTF8.GetString(paquete));
                 Assert.Equal(System.DBNull.Value, cambios.AS_ApplyUpdates("Empleados", new byte[] { 1 }, -1, out cuenta, ref ownerData));
                 Assert.Equal(1, sql.EjecutarSQL(new object[] { "SELECT 1" }, out datos, out error));
                 var ex = Assert.Throws<System.Runtime.InteropServices.COMException>(() => fecha.BuscarFechaServidor());
+                Assert.Equal("System.TimeoutException  El tiempo de inactividad ha sido superado, por favor ingrese nuevamente", ex.Message);
+                ex = Assert.Throws<System.Runtime.InteropServices.COMException>(() => proveedor.AS_GetParams("Empleados", ref ownerData));
                 Assert.Equal("System.TimeoutException  El tiempo de inactividad ha sido superado, por favor ingrese nuevamente", ex.Message);
             }
             finally
