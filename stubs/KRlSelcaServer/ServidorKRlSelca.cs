@@ -2,6 +2,7 @@
 // the call's own arguments.
 namespace KRlSelcaServer
 {
+    // Under Mono a FaultException's text reaches the client only with IncludeExceptionDetailInFaults.
     [System.ServiceModel.ServiceBehavior(InstanceContextMode = System.ServiceModel.InstanceContextMode.PerSession, IncludeExceptionDetailInFaults = true)]
     public class ServidorKRlSelca : KRlSelcaBD.ServiceReference.IKRlSelcaWCF
     {
