@@ -51,8 +51,10 @@ namespace KRlSelcaBD
         {
             g_valueA = valueA;
             g_valueB = valueB;
-            // Replaces the channel without closing the previous one; callers must call this before
-            // any other method or com is null.
+            // Aborts the channel it replaces, so a reconnect releases its connection; callers must
+            // call this before any other method or com is null.
+            if (com != null)
+                ((System.ServiceModel.IClientChannel)com).Abort();
             com = new KactusDiscovery.ServiceWrapper<ServiceReference.IKRlSelcaWCF>(valueA, valueB).Channel;
         }
         //Metodos
