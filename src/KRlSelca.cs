@@ -15,7 +15,7 @@ namespace KRlSelcaBD
         /// Session-timeout text shown to the user when a timeout or dropped channel is reported
         /// instead of retried.
         /// </summary>
-        private string Message = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
+        private string MensajeInactividad = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
         private ServiceReference.IKRlSelcaWCF com;
         /// <summary>
         /// Kept from the last ProgramLogin so InicializaServer can replay the same login after a
@@ -182,7 +182,7 @@ namespace KRlSelcaBD
             {
                 // Unlike the data-fetch calls, a timeout here is not retried; the user is told the
                 // session expired.
-                throw new COMException(Ex.GetType().FullName + "  " + Message);
+                throw new COMException(Ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.Exception Ex)
             {
@@ -209,7 +209,7 @@ namespace KRlSelcaBD
             }
             catch (System.TimeoutException Ex)
             {
-                throw new COMException(Ex.GetType().FullName + "  " + Message);
+                throw new COMException(Ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.Exception Ex)
             {
@@ -236,7 +236,7 @@ namespace KRlSelcaBD
             }
             catch (System.TimeoutException Ex)
             {
-                throw new COMException(Ex.GetType().FullName + "  " + Message);
+                throw new COMException(Ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.Exception Ex)
             {
@@ -263,7 +263,7 @@ namespace KRlSelcaBD
             }
             catch (System.TimeoutException Ex)
             {
-                throw new COMException(Ex.GetType().FullName + "  " + Message);
+                throw new COMException(Ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.Exception Ex)
             {
@@ -288,7 +288,7 @@ namespace KRlSelcaBD
             }
             catch (System.TimeoutException Ex)
             {
-                throw new COMException(Ex.GetType().FullName + "  " + Message);
+                throw new COMException(Ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.Exception Ex)
             {
@@ -357,11 +357,11 @@ namespace KRlSelcaBD
             }
             catch (System.ServiceModel.CommunicationException Ex)
             {
-                throw new COMException(Ex.GetType().FullName + "  " + Message);
+                throw new COMException(Ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.TimeoutException Ex)
             {
-                throw new COMException(Ex.GetType().FullName + "  " + Message); 
+                throw new COMException(Ex.GetType().FullName + "  " + MensajeInactividad); 
             }
             catch (System.Exception Ex)
             {
@@ -383,11 +383,11 @@ namespace KRlSelcaBD
             {
                 // These methods never retry; every channel failure is reported with the
                 // session-timeout text, separated by two spaces.
-                throw new COMException(oEx.GetType().FullName + "  " + Message);
+                throw new COMException(oEx.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.TimeoutException oEx)
             {
-                throw new COMException(oEx.GetType().FullName + "  " + Message);
+                throw new COMException(oEx.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.Exception Ex)
             {
@@ -407,11 +407,11 @@ namespace KRlSelcaBD
             }
             catch (System.ServiceModel.CommunicationException oEx)
             {
-                throw new COMException(oEx.GetType().FullName + "  " + Message);
+                throw new COMException(oEx.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.TimeoutException oEx)
             {
-                throw new COMException(oEx.GetType().FullName + "  " + Message);
+                throw new COMException(oEx.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.Exception Ex)
             {
@@ -434,11 +434,11 @@ namespace KRlSelcaBD
             }
             catch (System.ServiceModel.CommunicationException oEx)
             {
-                throw new COMException(oEx.GetType().FullName + "  " + Message);
+                throw new COMException(oEx.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.TimeoutException oEx)
             {
-                throw new COMException(oEx.GetType().FullName + "  " + Message);
+                throw new COMException(oEx.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.Exception Ex)
             {
@@ -460,11 +460,11 @@ namespace KRlSelcaBD
             }
             catch (System.ServiceModel.CommunicationException oEx)
             {
-                throw new COMException(oEx.GetType().FullName + "  " + Message);
+                throw new COMException(oEx.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.TimeoutException oEx)
             {
-                throw new COMException(oEx.GetType().FullName + "  " + Message);
+                throw new COMException(oEx.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.Exception Ex)
             {
@@ -485,11 +485,11 @@ namespace KRlSelcaBD
             }
             catch (System.ServiceModel.CommunicationException oEx)
             {
-                throw new COMException(oEx.GetType().FullName + "  " + Message);
+                throw new COMException(oEx.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.TimeoutException oEx)
             {
-                throw new COMException(oEx.GetType().FullName + "  " + Message);
+                throw new COMException(oEx.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.Exception Ex)
             {
