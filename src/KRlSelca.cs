@@ -161,12 +161,11 @@ namespace KRlSelcaBD
             else
             {
                 temp = new object[1];
-                temp[0] = ""; ;
+                temp[0] = "";
             }
             try
             {
-                object oReturn = com.AS_DataRequest(ProviderName, temp);
-                return oReturn;
+                return com.AS_DataRequest(ProviderName, temp);
             }
             catch (System.ServiceModel.FaultException oEx)
             {
@@ -175,8 +174,7 @@ namespace KRlSelcaBD
             catch (System.ServiceModel.CommunicationException)
             {
                 InicializaServer();
-                object oReturn = com.AS_DataRequest(ProviderName, temp);
-                return oReturn;
+                return com.AS_DataRequest(ProviderName, temp);
             }
             catch (System.TimeoutException Ex)
             {
@@ -194,8 +192,7 @@ namespace KRlSelcaBD
         {
             try
             {
-                object oReturn = com.AS_GetProviderNames();
-                return oReturn;
+                return com.AS_GetProviderNames();
             }
             catch (System.ServiceModel.FaultException oEx)
             {
@@ -204,8 +201,7 @@ namespace KRlSelcaBD
             catch (System.ServiceModel.CommunicationException)
             {
                 InicializaServer();
-                object oReturn = com.AS_GetProviderNames();
-                return oReturn;
+                return com.AS_GetProviderNames();
             }
             catch (System.TimeoutException Ex)
             {
@@ -221,8 +217,7 @@ namespace KRlSelcaBD
         {
             try
             {
-                object oReturn = com.AS_GetParams(ProviderName, ref OwnerData);
-                return oReturn;
+                return com.AS_GetParams(ProviderName, ref OwnerData);
             }
             catch (System.ServiceModel.FaultException oEx)
             {
@@ -231,8 +226,7 @@ namespace KRlSelcaBD
             catch (System.ServiceModel.CommunicationException)
             {
                 InicializaServer();
-                object oReturn = com.AS_GetParams(ProviderName, ref OwnerData);
-                return oReturn;
+                return com.AS_GetParams(ProviderName, ref OwnerData);
             }
             catch (System.TimeoutException Ex)
             {
@@ -248,8 +242,7 @@ namespace KRlSelcaBD
         {
             try
             {
-                object oReturn = com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
-                return oReturn;
+                return com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
             }
             catch (System.ServiceModel.FaultException oEx)
             {
@@ -258,8 +251,7 @@ namespace KRlSelcaBD
             catch (System.ServiceModel.CommunicationException)
             {
                 InicializaServer();
-                object oReturn = com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
-                return oReturn;
+                return com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
             }
             catch (System.TimeoutException Ex)
             {
@@ -372,8 +364,7 @@ namespace KRlSelcaBD
         {
             try
             {
-                System.DateTime RetVal = com.BuscarFechaServidor();
-                return RetVal;
+                return com.BuscarFechaServidor();
             }
             catch (System.ServiceModel.FaultException oEx)
             {
@@ -451,8 +442,7 @@ namespace KRlSelcaBD
             try
             {
                 object[] pData = (object[])pDataIN;
-                int iReturn = com.GenerarRMT(pData);
-                return iReturn;
+                return com.GenerarRMT(pData);
             }
             catch (System.ServiceModel.FaultException oEx)
             {
